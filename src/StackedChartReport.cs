@@ -212,7 +212,7 @@ namespace ARTemplate {
 			}
 			set
 			{
-				legend_ = value;
+				this.txtCaption_.Text = legend_ = value;
 			}
 		}
 	}

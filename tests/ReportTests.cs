@@ -76,5 +76,13 @@ namespace ARTemplate.Tests
 			Assert.Contains("Summary of threat WORM_TEST since 05/03/2012 09:07:03.", text);
 			Assert.Contains("Day: 05/03/2012  06/03/2012\n  Series 1:  3  40", text);
 		}
+
+		[Fact]
+		public void MainPrintsTheMitigationCaptionAboveItsChart()
+		{
+			string text = Print(new Main(), Summary());
+
+			Assert.Contains("Mitigation Task Status\n  Bar chart, Y: Number of hosts", text);
+		}
 	}
 }
