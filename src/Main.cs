@@ -141,9 +141,8 @@ namespace ARTemplate
 		{
 			// initDate stored in utc
 			System.DateTime initDate = (System.DateTime)base.Fields["initDate"].Value;
-			// ToUniversalTime treats an Unspecified kind as local time, so the stored kind decides
-			// whether this step shifts the value.
-			initDate = initDate.ToUniversalTime();
+			// ToUniversalTime would take an Unspecified kind, as read from storage, for local time.
+			initDate = initDate.Kind == System.DateTimeKind.Unspecified ? System.DateTime.SpecifyKind(initDate, System.DateTimeKind.Utc) : initDate.ToUniversalTime();
 			return ARTemplateHelper.ConvertDatetimeStr(initDate.ToLocalTime());
 		}
 
@@ -157,7 +156,7 @@ namespace ARTemplate
 		{
 			// endDate stored in utc
 			System.DateTime endDate = (System.DateTime)base.Fields["endDate"].Value;
-			endDate = endDate.ToUniversalTime();
+			endDate = endDate.Kind == System.DateTimeKind.Unspecified ? System.DateTime.SpecifyKind(endDate, System.DateTimeKind.Utc) : endDate.ToUniversalTime();
 			return ARTemplateHelper.ConvertDatetimeStr(endDate.ToLocalTime());
 		}
 

@@ -12,6 +12,15 @@ namespace ARTemplate.Tests
 	public class ReportTests
 	{
 		/// <summary>
+		/// The stored times are UTC, and the expected texts print them in UTC on any machine.
+		/// </summary>
+		public ReportTests()
+		{
+			Environment.SetEnvironmentVariable("TZ", "Etc/UTC");
+			TimeZoneInfo.ClearCachedData();
+		}
+
+		/// <summary>
 		/// Every table that Main and DeploymentStatusTable read, a few rows each.
 		/// </summary>
 		private static DataSet Summary()
@@ -78,6 +87,16 @@ namespace ARTemplate.Tests
 			Assert.Contains("Start:  05/03/2012 09:07:03  End:  09/03/2012 18:30:00  Mode:  Manual  Alert type:  Red", text);
 			Assert.Contains("Details:  Spreads by shares\n", text);
 			Assert.Contains("Day: 05/03/2012  06/03/2012\n  Series 1:  3  40", text);
+
+			// Five hours west of UTC they print five hours earlier.
+			Environment.SetEnvironmentVariable("TZ", "Etc/GMT+5");
+			TimeZoneInfo.ClearCachedData();
+			text = Print(new Main(), Summary());
+			Assert.Contains("since 05/03/2012 04:07:03.", text);
+			Assert.Contains("Start:  05/03/2012 04:07:03  End:  09/03/2012 13:30:00", text);
+			Assert.Contains("Day: 04/03/2012  05/03/2012\n  Series 1:  3  40", text);
+			Assert.Contains("Day: 04/03/2012  05/03/2012\n  Added:", text);
+			Assert.Contains("Day: 04/03/2012  05/03/2012\n  Pending:", text);
 		}
 
 		[Fact]
