@@ -115,6 +115,15 @@ namespace ARTemplate
 			return maxValue * pow;			
 		}
 		
+		/// <summary>
+		/// A stored time is UTC; an Unspecified kind, as read from storage, is marked so rather than
+		/// taken for local time as ToUniversalTime would.
+		/// </summary>
+		public static DateTime AsUniversalTime(DateTime dt)
+		{
+			return dt.Kind == DateTimeKind.Unspecified ? DateTime.SpecifyKind(dt, DateTimeKind.Utc) : dt.ToUniversalTime();
+		}
+
 		public static string ConvertDateStr(DateTime dt)
 		{
 			// Day first, then month, then a four-digit year, each zero-padded, e.g. 5 March 2012

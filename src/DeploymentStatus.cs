@@ -170,9 +170,8 @@ namespace ARTemplate
 			{			
 				chart.Value[0, i] = (int)dt.Rows[i]["theCount"];					
 				// The date shown under each point is built as day/month/year from the row's
-				// "theTime"; an Unspecified kind, as read from storage, is taken as UTC.
-				DateTime theTime = (DateTime)dt.Rows[i]["theTime"];
-				chart.KeyLeg[i] = ARTemplateHelper.ConvertDateStr((theTime.Kind == DateTimeKind.Unspecified ? DateTime.SpecifyKind(theTime, DateTimeKind.Utc) : theTime.ToUniversalTime()).ToLocalTime());
+				// "theTime".
+				chart.KeyLeg[i] = ARTemplateHelper.ConvertDateStr(ARTemplateHelper.AsUniversalTime((DateTime)dt.Rows[i]["theTime"]).ToLocalTime());
 			}
 			chart.CloseData(SoftwareFX.ChartFX.COD.Values);
 		}

@@ -141,8 +141,7 @@ namespace ARTemplate
 		{
 			// initDate stored in utc
 			System.DateTime initDate = (System.DateTime)base.Fields["initDate"].Value;
-			// ToUniversalTime would take an Unspecified kind, as read from storage, for local time.
-			initDate = initDate.Kind == System.DateTimeKind.Unspecified ? System.DateTime.SpecifyKind(initDate, System.DateTimeKind.Utc) : initDate.ToUniversalTime();
+			initDate = ARTemplateHelper.AsUniversalTime(initDate);
 			return ARTemplateHelper.ConvertDatetimeStr(initDate.ToLocalTime());
 		}
 
@@ -156,7 +155,7 @@ namespace ARTemplate
 		{
 			// endDate stored in utc
 			System.DateTime endDate = (System.DateTime)base.Fields["endDate"].Value;
-			endDate = endDate.Kind == System.DateTimeKind.Unspecified ? System.DateTime.SpecifyKind(endDate, System.DateTimeKind.Utc) : endDate.ToUniversalTime();
+			endDate = ARTemplateHelper.AsUniversalTime(endDate);
 			return ARTemplateHelper.ConvertDatetimeStr(endDate.ToLocalTime());
 		}
 

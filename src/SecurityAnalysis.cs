@@ -214,7 +214,7 @@ namespace ARTemplate
 					// The first row of each day block supplies that day's date for the X axis
 					// label.
 					System.DateTime aaa = (System.DateTime)dt.Rows[i*groupCount]["theTime"];
-					aaa = aaa.Kind == System.DateTimeKind.Unspecified ? System.DateTime.SpecifyKind(aaa, System.DateTimeKind.Utc) : aaa.ToUniversalTime();
+					aaa = ARTemplateHelper.AsUniversalTime(aaa);
 					chart.KeyLeg[i] = ARTemplateHelper.ConvertDateStr(aaa.ToLocalTime());
 				}
 

@@ -158,7 +158,7 @@ namespace ARTemplate {
 				for (int i = 0; i<groupCount; ++i)
 				{
 					System.DateTime aaa = (System.DateTime)dt.Rows[i*seriesCount]["theTime"];
-					aaa = aaa.Kind == System.DateTimeKind.Unspecified ? System.DateTime.SpecifyKind(aaa, System.DateTimeKind.Utc) : aaa.ToUniversalTime();
+					aaa = ARTemplateHelper.AsUniversalTime(aaa);
 					chart_.KeyLeg[i] = ARTemplateHelper.ConvertDateStr(aaa.ToLocalTime());
 				}
 				chart_.CloseData(SoftwareFX.ChartFX.COD.Values);
