@@ -213,9 +213,9 @@ namespace ARTemplate
 				{
 					// The first row of each day block supplies that day's date for the X axis
 					// label.
-					System.DateTime aaa = (System.DateTime)dt.Rows[i*groupCount]["theTime"];
-					aaa = ARTemplateHelper.AsUniversalTime(aaa);
-					chart.KeyLeg[i] = ARTemplateHelper.ConvertDateStr(aaa.ToLocalTime());
+					System.DateTime theTime = (System.DateTime)dt.Rows[i*groupCount]["theTime"];
+					theTime = ARTemplateHelper.AsUniversalTime(theTime);
+					chart.KeyLeg[i] = ARTemplateHelper.ConvertDateStr(theTime.ToLocalTime());
 				}
 
 				// Values written between OpenData and CloseData are applied only when CloseData

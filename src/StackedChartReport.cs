@@ -157,9 +157,9 @@ namespace ARTemplate {
 				}
 				for (int i = 0; i<groupCount; ++i)
 				{
-					System.DateTime aaa = (System.DateTime)dt.Rows[i*seriesCount]["theTime"];
-					aaa = ARTemplateHelper.AsUniversalTime(aaa);
-					chart_.KeyLeg[i] = ARTemplateHelper.ConvertDateStr(aaa.ToLocalTime());
+					System.DateTime theTime = (System.DateTime)dt.Rows[i*seriesCount]["theTime"];
+					theTime = ARTemplateHelper.AsUniversalTime(theTime);
+					chart_.KeyLeg[i] = ARTemplateHelper.ConvertDateStr(theTime.ToLocalTime());
 				}
 				chart_.CloseData(SoftwareFX.ChartFX.COD.Values);
 
