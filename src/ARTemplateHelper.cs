@@ -33,7 +33,7 @@ namespace ARTemplate
 		public static void DisplayLabelOnBar(SeriesAttributes series, LabelAlign lblAlign)
 		{
 			series.PointLabels=true;
-			series.PointLabelAngle=(short)0;
+			series.PointLabelAngle=0;
 			series.PointLabelAlign = lblAlign;
 			series.PointLabelColor=Color.Black;
 			series.PointLabelFont=new System.Drawing.Font("Verdana",8);
