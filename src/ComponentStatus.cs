@@ -95,7 +95,7 @@ namespace ARTemplate
 				this.component_.BackColor = this.deployedVersion_.BackColor = this.reqVersion_.BackColor = this.undeployedCount_.BackColor = this.deployedCount_.BackColor =  this.totalCount_.BackColor = Color.FromArgb(236,236,219);
 			}
 		}
-		#region ActiveReports 设计器生成的代码#region ActiveReport Designer generated code
+		#region ActiveReports 设计器生成的代码
 		public void InitializeReport()
 		{
 			// The layout is loaded from an embedded resource by name; renaming the class or the

@@ -134,7 +134,7 @@ namespace ARTemplate
 		}
 		
 
-		#region ActiveReports 设计器生成的代码#region ActiveReport Designer generated code
+		#region ActiveReports 设计器生成的代码
 		public void InitializeReport()
 		{
 			this.LoadLayout(this.GetType(), "ARTemplate.DeploymentStatus.rpx");

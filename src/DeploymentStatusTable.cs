@@ -30,7 +30,7 @@ namespace ARTemplate
 			InitializeReport();
 		}
 
-		#region ActiveReports 设计器生成的代码#region ActiveReport Designer generated code
+		#region ActiveReports 设计器生成的代码
 		public void InitializeReport()
 		{
 			// Layout comes from the embedded resource of this name; controls below are fetched by
