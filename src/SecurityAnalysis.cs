@@ -72,19 +72,19 @@ namespace ARTemplate
 		/// </summary>
 		private int CalculateGroupCount(System.Data.DataTable dt)
 		{
-			// calculate theType count, assume theType is of same value as theTime
+			// calculate theTime count
 			System.Data.DataView view = new System.Data.DataView(dt);
 			System.Data.DataRowView matchingRecord = null;
-			System.Collections.ArrayList serieLegends = new System.Collections.ArrayList();
+			System.Collections.ArrayList keyLegends = new System.Collections.ArrayList();
 			System.Collections.IEnumerator enumerator = view.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				matchingRecord = (System.Data.DataRowView)enumerator.Current;
-				if (!serieLegends.Contains(matchingRecord["theTime"]))
-					serieLegends.Add(matchingRecord["theTime"]);
+				if (!keyLegends.Contains(matchingRecord["theTime"]))
+					keyLegends.Add(matchingRecord["theTime"]);
 			}
 
-			return serieLegends.Count;
+			return keyLegends.Count;
 		}
 
 		/// <summary>
@@ -101,9 +101,9 @@ namespace ARTemplate
 		/// <summary>
 		/// Picks a round Y step from the largest single count. For example, 37 gives 5. For 2400,
 		/// 2400/8 is 300, whose first digit times 100 gives 300. For 7900, 7900/8 is 987, giving
-		/// 900. seriesCount is not used.
+		/// 900. groupCount is not used.
 		/// </summary>
-		private int CalculateAsisYStepSize(System.Data.DataTable dt, int seriesCount)
+		private int CalculateAsisYStepSize(System.Data.DataTable dt, int groupCount)
 		{
 			int tmp = 0, max = 0;
 			for (int i=0;i<dt.Rows.Count;++i)
@@ -182,10 +182,10 @@ namespace ARTemplate
 				System.Data.DataTable dt = dataSet.Tables[dataTableName_];
 
 				// calculate theTime count
-				int seriesCount = CalculateGroupCount(dt);
+				int groupCount = CalculateGroupCount(dt);
 
 				// calculate theType count
-				int groupCount = dt.Rows.Count/seriesCount;
+				int seriesCount = dt.Rows.Count/groupCount;
 
 				// Obtain a reference to the SoftwareFX.ChartFX.Chart OCX
 				SoftwareFX.ChartFX.Chart chart = (SoftwareFX.ChartFX.Chart)this.chart_.Control;
@@ -194,26 +194,26 @@ namespace ARTemplate
 				// Display bar plot
 				chart.Gallery = SoftwareFX.ChartFX.Gallery.Bar;
 
-				SetChartDisplay(chart, CalculateAsisYStepSize(dt, seriesCount), "Natural.Adventure");
+				SetChartDisplay(chart, CalculateAsisYStepSize(dt, groupCount), "Natural.Adventure");
 
 				// Setup data
-				chart.OpenData(SoftwareFX.ChartFX.COD.Values, groupCount, seriesCount);
-				for (int i = 0; i < groupCount; ++i)
+				chart.OpenData(SoftwareFX.ChartFX.COD.Values, seriesCount, groupCount);
+				for (int i = 0; i < seriesCount; ++i)
 				{
 					ARTemplateHelper.DisplayLabelOnBarBottom(chart.Series[i]);
 					chart.SerLeg[i] = dt.Rows[i]["theType"].ToString();
-					for (int j = 0; j < seriesCount; ++j)
+					for (int j = 0; j < groupCount; ++j)
 					{
-						// Row i+j*groupCount assumes the rows are sorted by time first, then by
-						// type, so each block of groupCount rows is one day.
-						chart.Value[i,j] = (int)dt.Rows[i+j*groupCount]["theCount"];
+						// Row i+j*seriesCount assumes the rows are sorted by time first, then by
+						// type, so each block of seriesCount rows is one day.
+						chart.Value[i,j] = (int)dt.Rows[i+j*seriesCount]["theCount"];
 					}
 				}
-				for (int i = 0; i < seriesCount; i++)
+				for (int i = 0; i < groupCount; i++)
 				{
 					// The first row of each day block supplies that day's date for the X axis
 					// label.
-					System.DateTime theTime = (System.DateTime)dt.Rows[i*groupCount]["theTime"];
+					System.DateTime theTime = (System.DateTime)dt.Rows[i*seriesCount]["theTime"];
 					theTime = ARTemplateHelper.AsUniversalTime(theTime);
 					chart.KeyLeg[i] = ARTemplateHelper.ConvertDateStr(theTime.ToLocalTime());
 				}

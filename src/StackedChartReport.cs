@@ -48,7 +48,7 @@ namespace ARTemplate {
 		/// Counts the distinct theType values, which gives the number of stacked layers for each
 		/// day.
 		/// </summary>
-		private int CalculateGroupCount(System.Data.DataTable dt)
+		private int CalculateSeriesCount(System.Data.DataTable dt)
 		{
 			// calculate theType count
 			System.Data.DataView view = new System.Data.DataView(dt);
@@ -130,7 +130,7 @@ namespace ARTemplate {
 				// Setup chart
 				System.Data.DataTable dt = dataSet.Tables[dataTableName_];
 
-				int seriesCount = CalculateGroupCount(dt);
+				int seriesCount = CalculateSeriesCount(dt);
 				// Integer division: rows beyond a full type-by-day grid are ignored. A table with
 				// zero types throws here, and the catch leaves the chart blank.
 				int groupCount = dt.Rows.Count/seriesCount;
