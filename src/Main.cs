@@ -80,30 +80,33 @@ namespace ARTemplate
 			string tableName, string legend, string AxisYTitle)
 		{
 			StackedChartReport rpt = new StackedChartReport();
+			IReportGeneral rptGeneral = rpt;
 			rpt.AxisYTitle = AxisYTitle;
 			subReport.Report = rpt;
-			rpt.DataTableName = tableName;
-			rpt.Legend = legend;
+			rptGeneral.DataTableName = tableName;
+			rptGeneral.Legend = legend;
 		}
 
 		private void CreateLineChartSubReport(DataDynamics.ActiveReports.SubReport subReport,
 			string tableName, string legend, string AxisYTitle)
 		{
 			DeploymentStatus rpt = new DeploymentStatus();
+			IReportGeneral rptGeneral = rpt;
 			rpt.AxisYTitle = AxisYTitle;
 			subReport.Report = rpt;
-			rpt.DataTableName = tableName;
-			rpt.Legend = legend;
+			rptGeneral.DataTableName = tableName;
+			rptGeneral.Legend = legend;
 		}
 
 		private void CreateWatchListStatusSubreport(DataDynamics.ActiveReports.SubReport subReport,
 			string tableName, string legend, string AxisYTitle)
 		{
 			SecurityAnalysis rpt = new SecurityAnalysis(subReport);
+			IReportGeneral rptGeneral = rpt;
 			subReport.Report = rpt;
 			rpt.AxisYTitle = AxisYTitle;
-			rpt.DataTableName = tableName;
-			rpt.Legend = legend;
+			rptGeneral.DataTableName = tableName;
+			rptGeneral.Legend = legend;
 		}
 
 		/// <summary>
